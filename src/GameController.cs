@@ -26,8 +26,9 @@ public class GameController : MonoBehaviour {
 	void Start () {
 		newtag.SetActive(false);
 		highscore.text = "" +PlayerPrefs.GetFloat("HighScore");
-		// The pause flag is static and outlives a scene reload, so it is reset here.
+		// The pause and game-over flags are static and outlive a scene reload, so they are reset here.
 		Constants.isGamePaused=false;
+		Constants.isGameOver=false;
 		adType=0;
 	}
 	

@@ -34,6 +34,7 @@ public class JoyStick : MonoBehaviour {
 						if (hit.collider != null && hit.collider.transform == transform)
 						{
 							fingerId = Input.GetTouch(i).fingerId;
+							OnMouseDownEvent(Input.GetTouch(i).position);
 						}
 					}
 				}
@@ -41,6 +42,7 @@ public class JoyStick : MonoBehaviour {
 				{
 					if (Input.GetTouch(i).fingerId == fingerId)
 					{
+						OnMouseDragEvent(Input.GetTouch(i).position);
 					}
 				}
 				if (Input.GetTouch(i).phase == TouchPhase.Ended)
@@ -48,6 +50,7 @@ public class JoyStick : MonoBehaviour {
 					if (Input.GetTouch(i).fingerId == fingerId)
 					{
 						fingerId = -1;
+						OnMouseUpEvent(Input.GetTouch(i).position);
 					}
 				}
 			}
@@ -55,14 +58,27 @@ public class JoyStick : MonoBehaviour {
 		else 
 		{
 			ray = _camera.ScreenPointToRay(Input.mousePosition); 
+			// The mouse holds the stick as finger 0.
 			if (Input.GetMouseButtonDown(0)) 
 			{
+				if (Physics.Raycast(ray, out hit) && hit.collider.transform == transform)
+				{
+					fingerId = 0;
+					OnMouseDownEvent(Input.mousePosition);
+				}
 			}
 			if (Input.GetMouseButton(0)) 
 			{
+				if (fingerId == 0)
+					OnMouseDragEvent(Input.mousePosition);
 			}
 			if (Input.GetMouseButtonUp(0)) 
 			{
+				if (fingerId == 0)
+				{
+					fingerId = -1;
+					OnMouseUpEvent(Input.mousePosition);
+				}
 			}      
 		}
 	}

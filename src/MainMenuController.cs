@@ -14,9 +14,8 @@ public class MainMenuController: MonoBehaviour
 			
 		void Update() 
 		{
-				// GetKey stays true for every frame the key is held, so this runs once per frame
-				// while Escape is down.
-				if(Input.GetKey(KeyCode.Escape))
+				// GetKeyDown is true only on the frame Escape goes down, so one press asks one ad.
+				if(Input.GetKeyDown(KeyCode.Escape))
 				{
 				AdsManager.ShowAdMobInterstitial();
 						exitmenu.SetActive(true);
