@@ -67,7 +67,10 @@ namespace UnityEngine {
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++) {
 					Collider a = all[i], b = all[j];
-					if (!a.Overlaps(b) || !now.Add((a, b)) || touching.Contains((a, b)))
+					if (!a.Overlaps(b))
+						continue;
+					now.Add((a, b));
+					if (touching.Contains((a, b)))
 						continue;
 					if (a.isTrigger || b.isTrigger) {
 						a.gameObject.Send("OnTriggerEnter", b);
@@ -230,9 +233,14 @@ namespace UnityEngine {
 			return gameObject.components.OfType<T>().Concat(transform.children.SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
 		}
 
-		// Calls a script's method of that name, public or private, with the argument where it takes one.
+		// A script's method of that name, public or private.
+		internal MethodInfo Method(string name) {
+			return GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		}
+
+		// Calls a script's method of that name, with the argument where it takes one.
 		internal bool Call(string method, object arg = null) {
-			MethodInfo m = this is MonoBehaviour ? GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+			MethodInfo m = this is MonoBehaviour ? Method(method) : null;
 			if (m == null)
 				return false;
 			m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
@@ -299,7 +307,7 @@ namespace UnityEngine {
 		}
 
 		public Coroutine StartCoroutine(string methodName) {
-			return StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+			return StartCoroutine((IEnumerator)Method(methodName).Invoke(this, null));
 		}
 	}
 
