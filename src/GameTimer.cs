@@ -33,7 +33,7 @@ public class GameTimer : MonoBehaviour
 
 		// The bar rect starts at the full scaled texture width, which is the "full time left"
 		// state.
-		timebar_rect = new Rect(Utils.getX(525), Utils.getY(25), Utils.getX(texture_gameplay_timebar.width), Utils.getX(texture_gameplay_timebar.height)); 
+		timebar_rect = new Rect(Utils.getX(525), Utils.getY(25), Utils.getX(texture_gameplay_timebar.width), Utils.getY(texture_gameplay_timebar.height)); 
 	}
 
 	public void ResetTime () 

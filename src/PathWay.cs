@@ -24,9 +24,11 @@ public class PathWay : MonoBehaviour {
 	{
 		for (int i = 0; i < nodes.Length-1; i++) 
 		{
-			// The lines are drawn one unit above the nodes. The last node is not joined back to
-			// the first.
+			// The lines are drawn one unit above the nodes. On a circular path the last node is
+			// joined back to the first.
 			Debug.DrawLine(nodes[i].position - (Vector3.down), nodes[i+1].position - (Vector3.down), Color.magenta);
 		}
+		if (isCircular && nodes.Length > 1)
+			Debug.DrawLine(nodes[nodes.Length-1].position - (Vector3.down), nodes[0].position - (Vector3.down), Color.magenta);
 	}
 }
