@@ -14,7 +14,7 @@ public class BullCollisionScript : MonoBehaviour {
 	void OnCollisionEnter(Collision collision){
 		if(collision.collider.tag=="Humans"){
 			GameObject.Find("Broadcaster").SendMessage("GenerateEnemy");
-			GameObject dead=Instantiate(((GameObject)blood),transform.position,transform.rotation) as GameObject;
+			GameObject dead=Instantiate(blood,transform.position,transform.rotation) as GameObject;
 			Destroy(dead,0.5f);
 			// The hit sound plays only while unpaused and when the MusicValue preference is 1.
 			if(!Constants.isGamePaused && PlayerPrefs.GetInt("MusicValue")==1){
@@ -39,7 +39,7 @@ public class BullCollisionScript : MonoBehaviour {
 			if(PlayerPrefs.GetInt("MusicValue")==1){
 				GameObject.Find("SoundManager").SendMessage("gameoversound",SendMessageOptions.DontRequireReceiver);
 			}
-			GameObject dead=Instantiate(((GameObject)blood),transform.position,transform.rotation) as GameObject;
+			GameObject dead=Instantiate(blood,transform.position,transform.rotation) as GameObject;
 			Destroy(dead,0.5f);
 			gameObject.animation.Play("BullSitting");
 			// PlayerKilled is sent one second later, so the sitting animation and sound play

@@ -53,7 +53,7 @@ public class DialogButton : MonoBehaviour
 		py = transform.localScale.y;
 
 		// render must be set before Normal, Selected or any press with hasTexture.
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer> ().renderer;
+		render = gameObject.GetComponent<SpriteRenderer> ();
 	}
 
 	/// <summary>

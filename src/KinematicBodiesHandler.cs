@@ -8,7 +8,7 @@ public class KinematicBodiesHandler : MonoBehaviour {
 	{
 		// This also includes a Rigidbody on this object itself. All of them are frozen until
 		// something clears isKinematic.
-		components = transform.GetComponentsInChildren<Rigidbody>() as Component[];
+		components = transform.GetComponentsInChildren<Rigidbody>();
 		
 		for(var i = 0; i < components.Length; i++)
 		{

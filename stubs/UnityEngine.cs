@@ -221,7 +221,6 @@ namespace UnityEngine {
 		public string tag { get { return gameObject.tag; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public T GetComponent<T>() where T : Component {
@@ -417,9 +416,7 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip clip) { Engine.Record("PlayOneShot " + clip.name); }
 	}
 
-	public class Renderer : Component { }
-
-	public class SpriteRenderer : Renderer {
+	public class SpriteRenderer : Component {
 		public Sprite sprite;
 	}
 
