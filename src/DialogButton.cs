@@ -222,8 +222,8 @@ public class DialogButton : MonoBehaviour
 
 	public void makeMultiresolution (bool MultiresScale, bool MultiresPosition)
 	{
-		float scaleX = Screen.width;
-		float scaleY = Screen.height;
+		float screenWidth = Screen.width;
+		float screenHeight = Screen.height;
 
 		// These locals shadow the px/py fields; the fields are set by Start after this call.
 		float px = transform.localScale.x;
@@ -231,15 +231,15 @@ public class DialogButton : MonoBehaviour
 
 		// Rescales width from the 960x640 design ratio to the current one. At 1136x640 the factor
 		// is 640/960 × 1136/640 ≈ 1.18; at 960x640 it is 1.
-		float scaleX2 = px * DefaultScreenHeight / DefaultScreenWidth * scaleX / scaleY;
-		float scaleY2 = py * DefaultScreenWidth / DefaultScreenHeight * scaleX / scaleY;
+		float scaleX2 = px * DefaultScreenHeight / DefaultScreenWidth * screenWidth / screenHeight;
+		float scaleY2 = py * DefaultScreenWidth / DefaultScreenHeight * screenWidth / screenHeight;
 		// Same factor applied to y, so the sprite keeps its proportions when maintainAspectRation
 		// is set.
-		float scaleXY = py * DefaultScreenHeight / DefaultScreenWidth * scaleX / scaleY;
+		float scaleXY = py * DefaultScreenHeight / DefaultScreenWidth * screenWidth / screenHeight;
 
 		//for Making center Position if we need that
-		float scaleX3 = py * DefaultScreenWidth / DefaultScreenHeight * scaleY / scaleX;
-		float scaleY3 = py * DefaultScreenHeight / DefaultScreenWidth * scaleY / scaleX;
+		float scaleX3 = py * DefaultScreenWidth / DefaultScreenHeight * screenHeight / screenWidth;
+		float scaleY3 = py * DefaultScreenHeight / DefaultScreenWidth * screenHeight / screenWidth;
   
 		if (MultiresScale) {
 			if (!maintainAspectRation) {
@@ -251,7 +251,7 @@ public class DialogButton : MonoBehaviour
 
 		if (MultiresPosition) {
 			// X position moves by the same factor, so x = 2 becomes about 2.37 at 1136x640.
-			float positionX = transform.localPosition.x * DefaultScreenHeight / DefaultScreenWidth * scaleX / scaleY;
+			float positionX = transform.localPosition.x * DefaultScreenHeight / DefaultScreenWidth * screenWidth / screenHeight;
 			transform.localPosition = new Vector3 (positionX, transform.localPosition.y, transform.localPosition.z);
 		}
 	}
