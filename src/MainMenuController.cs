@@ -43,25 +43,25 @@ public class MainMenuController: MonoBehaviour
 
 			if (Input.GetMouseButtonUp(0))
 			{ 
-			RaycastHit hit3;
-			Ray ray3 = hudcamera.ScreenPointToRay(Input.mousePosition);
-				if (Physics.Raycast(ray3, out hit3)) 
+			RaycastHit hit;
+			Ray ray = hudcamera.ScreenPointToRay(Input.mousePosition);
+				if (Physics.Raycast(ray, out hit)) 
 				{
-				Debug.Log ("moreappsbutton = "+ hit3.collider.tag);
-					if (hit3.collider.tag == "playbutton")
+				Debug.Log ("moreappsbutton = "+ hit.collider.tag);
+					if (hit.collider.tag == "playbutton")
 					{
 						Application.LoadLevel("LevelSelection");
 					}
-					if (hit3.collider.tag == "rateusbutton")
+					if (hit.collider.tag == "rateusbutton")
 					{
 						Application.OpenURL("market://details?id=com.northwind.angry.bull.run.simulator3d");
 					}
-					if (hit3.collider.tag == "moreappsbutton")
+					if (hit.collider.tag == "moreappsbutton")
 					{
 					Debug.Log ("moreappsbutton");
 						Application.OpenURL("market://search?q=pub:Northwind Apps");
 					}
-					if (hit3.collider.tag == "music")
+					if (hit.collider.tag == "music")
 					{
 						// MusicValue is treated as 0 or 1; any other stored value falls to the
 						// else branch and becomes 0.
